@@ -458,7 +458,8 @@ namespace CropMaster
         {
             if (pictureBox.Image != null)
             {
-                Bitmap flippedImage = new Bitmap(pictureBox.Image);
+                // A 24-bit copy: libgdiplus leaves a 32-bit bitmap unflipped.
+                Bitmap flippedImage = ((Bitmap)pictureBox.Image).Clone(new Rectangle(Point.Empty, pictureBox.Image.Size), System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
                 if (flipH) flippedImage.RotateFlip(System.Drawing.RotateFlipType.RotateNoneFlipX);
                 // Rotate180FlipX gives the same result as a vertical flip.
