@@ -94,7 +94,7 @@ namespace Guna.UI2.WinForms
         private Color fillColor;
         private Color iconColor;
 
-        public ControlBoxType ControlBoxType { get; set; } = ControlBoxType.CloseBox;
+        public ControlBoxType ControlBoxType { get; set; }
 
         public Color FillColor
         {
@@ -164,17 +164,9 @@ namespace Guna.UI2.WinForms
             get { return targetControl; }
             set
             {
-                if (targetControl != null)
-                {
-                    targetControl.MouseDown -= Target_MouseDown;
-                    targetControl.MouseMove -= Target_MouseMove;
-                }
                 targetControl = value;
-                if (targetControl != null)
-                {
-                    targetControl.MouseDown += Target_MouseDown;
-                    targetControl.MouseMove += Target_MouseMove;
-                }
+                targetControl.MouseDown += Target_MouseDown;
+                targetControl.MouseMove += Target_MouseMove;
             }
         }
 
@@ -209,13 +201,9 @@ namespace Guna.UI2.WinForms
             get { return targetControl; }
             set
             {
-                if (targetControl != null) targetControl.SizeChanged -= Target_SizeChanged;
                 targetControl = value;
-                if (targetControl != null)
-                {
-                    targetControl.SizeChanged += Target_SizeChanged;
-                    Target_SizeChanged(targetControl, EventArgs.Empty);
-                }
+                targetControl.SizeChanged += Target_SizeChanged;
+                Target_SizeChanged(targetControl, EventArgs.Empty);
             }
         }
 
