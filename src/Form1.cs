@@ -135,8 +135,11 @@ namespace CropMaster
                                 flowLayoutPanel_Thumbnails.Controls.Add(pictureBox);
                             }));
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            // The photo is left out of the grid, so the user is told which one and why.
+                            flowLayoutPanel_Thumbnails.Invoke(new MethodInvoker(() =>
+                                MessageBox.Show($"{Path.GetFileName(file)} could not be shown: {ex.Message}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error)));
                         }
                     });
                 });
@@ -604,6 +607,11 @@ namespace CropMaster
         private void showCrop_Button_Click(object sender, EventArgs e)
         {
             string rootPath = guna2TextBox_rootDirPath.Text;
+            if (!Directory.Exists(rootPath))
+            {
+                MessageBox.Show("The folder could not be found.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
 
             // Check for subdirectories and store them in an array; empty if no subdirs
             string[] subDirs = Directory.GetDirectories(rootPath);

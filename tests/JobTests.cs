@@ -59,6 +59,11 @@ namespace CropMaster.Tests
             Ui.Photo(second, "c.jpg", 80, 40);
             Ui.Run(form =>
             {
+                string said = null;
+                Ui.Answer("Error", box => { said = Ui.Get<string>(box, "msgbox_text"); box.Close(); });
+                Ui.Get<Button>(form, "showCrop_Button").PerformClick();
+                Assert.Equal("The folder could not be found.", said);
+
                 string[] offered = null;
                 Ui.Answer("Select a Subfolder", picker =>
                 {

@@ -14,12 +14,15 @@ namespace CropMaster.Tests
         public void TextFileBesideAPhotoGivesItsCropOrTheRedSquare()
         {
             string folder = Ui.TempFolder("photos");
-            foreach (string name in new[] { "four", "none", "empty", "three" }) Ui.Photo(folder, name + ".jpg", 80, 40);
+            foreach (string name in new[] { "four", "none", "empty", "three", "letters" }) Ui.Photo(folder, name + ".jpg", 80, 40);
             File.WriteAllText(Path.Combine(folder, "four.txt"), "10,5,50,25");
             File.WriteAllText(Path.Combine(folder, "empty.txt"), "");
             File.WriteAllText(Path.Combine(folder, "three.txt"), "10,5,50");
+            File.WriteAllText(Path.Combine(folder, "letters.txt"), "10,5,x,25");
             Ui.Run(form =>
             {
+                string said = null;
+                Ui.Answer("Error", box => { said = Ui.Get<string>(box, "msgbox_text"); box.Close(); });
                 foreach (PictureBox thumbnail in Ui.Load(form, folder, 4))
                 {
                     string name = Path.GetFileNameWithoutExtension(Ui.TagOf(thumbnail).FilePath);
@@ -28,6 +31,8 @@ namespace CropMaster.Tests
                     Assert.Equal(cropped ? new Size(40, 20) : new Size(100, 100), thumbnail.Image.Size);
                     if (!cropped) Assert.Equal(Color.Red.ToArgb(), ((Bitmap)thumbnail.Image).GetPixel(50, 50).ToArgb());
                 }
+                Ui.WaitFor(() => said != null);
+                Assert.StartsWith("letters.jpg could not be shown", said);
             });
         }
 
