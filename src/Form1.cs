@@ -293,7 +293,8 @@ namespace CropMaster
                         // open.
                         if (cropRect != Rectangle.Empty)
                         {
-                            WriteCoordinatesToFile(filePath, cropRect, originalSize, displayedSize);
+                            WriteCoordinatesToFile(filePath, cropRect, picBoxFull.Image.Size, displayedSize);
+                            clickedThumbnailTag.DetectionStatus = "detected";
 
                             // Update the thumbnail for the current image right after saving the crop coordinates
                             UpdateThumbnail(filePath, sender as PictureBox);
@@ -391,7 +392,8 @@ namespace CropMaster
                             case Keys.Space:
                                 if (cropRect != Rectangle.Empty)
                                 {
-                                    WriteCoordinatesToFile(filePath, cropRect, originalSize, displayedSize);
+                                    WriteCoordinatesToFile(filePath, cropRect, picBoxFull.Image.Size, displayedSize);
+                                    clickedThumbnailTag.DetectionStatus = "detected";
                                     UpdateThumbnail(filePath, sender as PictureBox);
                                     cropForm.Close();
                                 }
@@ -480,7 +482,7 @@ namespace CropMaster
         private void SaveImage(Image image, string filePath)
         {
             // Save the image to the original path with any modifications
-            image.Save(filePath);
+            image.Save(filePath, System.Drawing.Imaging.ImageFormat.Jpeg);
         }
 
         /// <summary>
@@ -530,22 +532,25 @@ namespace CropMaster
         /// <summary>
         /// Converts a rectangle drawn on the shrunken preview back to pixel corners of the full
         /// image and stores them as "left,top,right,bottom" in a .txt file beside the photo. Both
-        /// axes use the smaller of the two ratios. For example, a 4000x3000 image shown at 500x375
-        /// gives a ratio of 8, so a drawn rectangle at (10,20) of size 100x50 is saved as
-        /// "80,160,880,560".
+        /// axes use the larger of the two ratios, at which the Zoom preview fits the whole image,
+        /// after the margin that the preview leaves beside the image is taken off. For example, a
+        /// 4000x3000 image shown at 500x375 gives a ratio of 8, so a drawn rectangle at (10,20) of
+        /// size 100x50 is saved as "80,160,880,560".
         /// </summary>
         private void WriteCoordinatesToFile(string imagePath, Rectangle cropRect, Size originalSize, Size displayedSize)
         {
             // Calculate the ratio by which we need to scale the crop rectangle to match the original image
             float ratioX = (float)originalSize.Width / displayedSize.Width;
             float ratioY = (float)originalSize.Height / displayedSize.Height;
-            float ratio = Math.Min(ratioX, ratioY);
+            float ratio = Math.Max(ratioX, ratioY);
+            float marginX = (displayedSize.Width - originalSize.Width / ratio) / 2;
+            float marginY = (displayedSize.Height - originalSize.Height / ratio) / 2;
 
             // Scale the crop rectangle coordinates according to the original image size
-            int scaledStartX = (int)(cropRect.X * ratio);
-            int scaledStartY = (int)(cropRect.Y * ratio);
-            int scaledEndX = (int)((cropRect.X + cropRect.Width) * ratio);
-            int scaledEndY = (int)((cropRect.Y + cropRect.Height) * ratio);
+            int scaledStartX = (int)((cropRect.X - marginX) * ratio);
+            int scaledStartY = (int)((cropRect.Y - marginY) * ratio);
+            int scaledEndX = (int)((cropRect.X + cropRect.Width - marginX) * ratio);
+            int scaledEndY = (int)((cropRect.Y + cropRect.Height - marginY) * ratio);
 
             // Write the scaled coordinates
             string cropCoords = $"{scaledStartX},{scaledStartY},{scaledEndX},{scaledEndY}";

@@ -95,6 +95,7 @@ namespace CropMaster.Tests
                 Ui.Raise(thumbnail, "OnClick", EventArgs.Empty);
                 Assert.Equal("80,40,480,240", File.ReadAllText(Path.ChangeExtension(photo, ".txt")));
                 Assert.Equal(new Size(400, 200), thumbnail.Image.Size);
+                Assert.Equal("detected", Ui.TagOf(thumbnail).DetectionStatus);
                 Assert.True(editor.IsDisposed || !editor.Visible);
             });
         }

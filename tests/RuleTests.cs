@@ -72,24 +72,26 @@ namespace CropMaster.Tests
                     Ui.Drag(window, new Point(60, 30), new Point(10, 5));
                     Ui.Raise(window, "OnKeyDown", new KeyEventArgs(Keys.Space));
                 });
-                Ui.Raise(Ui.Load(form, folder, 1)[0], "OnClick", EventArgs.Empty);
+                PictureBox thumbnail = Ui.Load(form, folder, 1)[0];
+                Ui.Raise(thumbnail, "OnClick", EventArgs.Empty);
                 Assert.True(openAfterBoth);
                 Assert.Equal("80,40,480,240", File.ReadAllText(text));
+                Assert.Equal("detected", Ui.TagOf(thumbnail).DetectionStatus);
                 Assert.False(editor.Visible);
             });
         }
 
         [Fact]
-        public void QuarterTurnSwapsWidthAndHeightOnScreenAndOnDisk()
+        public void QuarterTurnSwapsWidthAndHeightOnScreenAndOnDiskAndCropsInTheTurnedPixels()
         {
             string folder = Ui.TempFolder("photos");
-            string photo = Ui.Photo(folder, "a.jpg", 80, 40);
+            string photo = Ui.Photo(folder, "a.jpg", 800, 400);
             Ui.Run(form =>
             {
                 Ui.Answer("Select Crop Area", editor =>
                 {
                     Ui.Raise(editor, "OnKeyDown", new KeyEventArgs(Keys.R));
-                    Assert.Equal(new Size(40, 80), Ui.Preview(editor).Image.Size);
+                    Assert.Equal(new Size(400, 800), Ui.Preview(editor).Image.Size);
                     Assert.Equal("top-right", Ui.RedQuarter(photo));
                     Ui.EditorButton(editor, "Rotate Left").PerformClick();
                     Assert.Equal("top-left", Ui.RedQuarter(photo));
@@ -98,11 +100,16 @@ namespace CropMaster.Tests
                     Ui.EditorButton(editor, "Rotate Right").PerformClick();
                     using (var onDisk = Image.FromFile(photo))
                     {
-                        Assert.Equal(new Size(80, 40), onDisk.Size);
+                        Assert.Equal(new Size(800, 400), onDisk.Size);
+                        Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg.Guid, onDisk.RawFormat.Guid);
                     }
-                    editor.Close();
+                    // The turned photo is shown 25x50 in the middle of the 100x50 preview, at a sixteenth.
+                    Ui.Raise(editor, "OnKeyDown", new KeyEventArgs(Keys.R));
+                    Ui.Drag(editor, new Point(40, 5), new Point(60, 30));
+                    Ui.EditorButton(editor, "Crop and Save").PerformClick();
                 });
                 Ui.Raise(Ui.Load(form, folder, 1)[0], "OnClick", EventArgs.Empty);
+                Assert.Equal("40,80,360,480", File.ReadAllText(Path.ChangeExtension(photo, ".txt")));
             });
         }
     }
