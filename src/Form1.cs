@@ -28,7 +28,9 @@ namespace CropMaster
         public Form1()
         {
             InitializeComponent();
-            faceCascade = new CascadeClassifier(LoadHaarCascadeFromResources());
+            string cascadePath = LoadHaarCascadeFromResources();
+            faceCascade = new CascadeClassifier(cascadePath);
+            File.Delete(cascadePath);
 
         }
 
@@ -57,6 +59,11 @@ namespace CropMaster
 
         private async void LoadJpgThumbnails(string path)
         {
+            foreach (PictureBox oldThumbnail in flowLayoutPanel_Thumbnails.Controls.OfType<PictureBox>().ToList())
+            {
+                oldThumbnail.Image?.Dispose();
+                oldThumbnail.Dispose();
+            }
             flowLayoutPanel_Thumbnails.Controls.Clear();
 
             // Extract the folder name from the path.
@@ -417,6 +424,7 @@ namespace CropMaster
                 finally
                 {
                     picBoxFull?.Dispose(); // Dispose only if it was initialized
+                    cropForm.Dispose();
                 }
             }
         }
@@ -596,6 +604,7 @@ namespace CropMaster
             }
 
             subFoldersForm.ShowDialog();
+            subFoldersForm.Dispose();
         }
 
 
