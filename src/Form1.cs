@@ -304,7 +304,7 @@ namespace CropMaster
                             clickedThumbnailTag.DetectionStatus = "detected";
 
                             // Update the thumbnail for the current image right after saving the crop coordinates
-                            UpdateThumbnail(filePath, sender as PictureBox);
+                            UpdateThumbnail(filePath, clickedPictureBox);
 
                             cropForm.Close();
                         }
@@ -401,7 +401,7 @@ namespace CropMaster
                                 {
                                     WriteCoordinatesToFile(filePath, cropRect, picBoxFull.Image.Size, displayedSize);
                                     clickedThumbnailTag.DetectionStatus = "detected";
-                                    UpdateThumbnail(filePath, sender as PictureBox);
+                                    UpdateThumbnail(filePath, clickedPictureBox);
                                     cropForm.Close();
                                 }
                                 break;
@@ -497,7 +497,7 @@ namespace CropMaster
         /// Rebuilds the grid thumbnail from the .txt file just written. It returns without a change
         /// if the file is missing or does not hold four values.
         /// </summary>
-        private void UpdateThumbnail(string imagePath, Control thumbnailPictureBox)
+        private void UpdateThumbnail(string imagePath, PictureBox thumbnailPictureBox)
         {
             string txtFile = Path.ChangeExtension(imagePath, ".txt");
             if (!File.Exists(txtFile)) return; // No need to update if there's no crop data.
@@ -518,14 +518,14 @@ namespace CropMaster
             {
                 thumbnailPictureBox.Invoke(new MethodInvoker(() =>
                 {
-                    ((PictureBox)thumbnailPictureBox).Image?.Dispose();
-                    ((PictureBox)thumbnailPictureBox).Image = newThumbnail;
+                    thumbnailPictureBox.Image?.Dispose();
+                    thumbnailPictureBox.Image = newThumbnail;
                 }));
             }
             else
             {
-                ((PictureBox)thumbnailPictureBox).Image?.Dispose();
-                ((PictureBox)thumbnailPictureBox).Image = newThumbnail;
+                thumbnailPictureBox.Image?.Dispose();
+                thumbnailPictureBox.Image = newThumbnail;
             }
         }
 
