@@ -11,7 +11,6 @@ using Guna.UI2.WinForms;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Size = System.Drawing.Size;
 using Emgu.CV;
-using System.Security.Cryptography;
 using System.Reflection;
 
 namespace CropMaster
@@ -336,7 +335,7 @@ namespace CropMaster
 
                     // This must be taken after the PictureBox has been resized, because it is the
                     // divisor for the ratio used when saving.
-                    displayedSize = new Size(picBoxFull.ClientSize.Width, picBoxFull.ClientSize.Height); // Update to match the displayed image size
+                    displayedSize = picBoxFull.ClientSize; // Update to match the displayed image size
 
 
 
@@ -450,7 +449,7 @@ namespace CropMaster
                     // swapped bounds.
                     g.TranslateTransform(rotatedImage.Width / 2f, rotatedImage.Height / 2f);
                     g.RotateTransform(angle);
-                    g.TranslateTransform(-(float)rotatedImage.Height / 2f, -(float)rotatedImage.Width / 2f);
+                    g.TranslateTransform(-rotatedImage.Height / 2f, -rotatedImage.Width / 2f);
                     g.DrawImage(originalImage, new Point(0, 0));
                 }
 
@@ -801,9 +800,7 @@ namespace CropMaster
             {
                 // The image is scanned at scales 1.1 apart, a face needs 5 overlapping hits, and
                 // faces smaller than 30x30 pixels are ignored.
-                Rectangle[] faces = faceCascade.DetectMultiScale(gray, 1.1, 5, new Size(30, 30));
-
-                return faces.Select(rect => new Rectangle(rect.X, rect.Y, rect.Width, rect.Height)).ToArray();
+                return faceCascade.DetectMultiScale(gray, 1.1, 5, new Size(30, 30));
             }
 
         }
