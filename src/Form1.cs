@@ -185,7 +185,7 @@ namespace CropMaster
                     }
                 }
 
-                return thumbnail; // No need to clone here
+                return thumbnail;
             }
         }
 
@@ -207,7 +207,7 @@ namespace CropMaster
         {
             if (sender is PictureBox clickedPictureBox && clickedPictureBox.Tag is ThumbnailTag clickedThumbnailTag)
             {
-                string filePath = clickedThumbnailTag.FilePath; // Correctly obtain the file path
+                string filePath = clickedThumbnailTag.FilePath;
               
                 
                 Form cropForm = new Form
@@ -255,9 +255,9 @@ namespace CropMaster
                         // The image is copied into a new Bitmap inside the using block, so the
                         // file on disk is not held open while it is shown. Rotate and flip later
                         // save back to the same path.
-                        using (var originalImage = Image.FromFile(filePath)) // Correct usage of Image and Bitmap
+                        using (var originalImage = Image.FromFile(filePath))
                         {
-                            picBoxFull.Image = new Bitmap(originalImage); // No conflict here
+                            picBoxFull.Image = new Bitmap(originalImage);
                         }
                     }
                     catch (ArgumentException)
