@@ -609,7 +609,7 @@ namespace CropMaster
 
 
 
-        private void DisplayJpgFolderButton(string rootPath)
+        private void DisplayJpgFolder(string rootPath)
         {
             LoadJpgThumbnails(rootPath);
             label_dirName.Text = Path.GetFileName(rootPath); // Set the text to the folder name
@@ -644,7 +644,7 @@ namespace CropMaster
                 GC.Collect();
 
                 // If no subdirectories, directly display JPG thumbnails from the root
-                DisplayJpgFolderButton(rootPath);
+                DisplayJpgFolder(rootPath);
 
             }
         }
